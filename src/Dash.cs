@@ -1,0 +1,70 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Moves a monster at a set speed and teleports it every five seconds while showing a trail.
+/// </summary>
+public class Dash : MonoBehaviour
+{
+    [SerializeField]
+    private Rigidbody2D rigid;
+    [SerializeField]
+    private TrailRenderer trail;
+    [SerializeField] 
+    private bool isDashing = true;
+    [HideInInspector]
+    public float speed;
+
+    private float dashingPower = 100f;
+    private float dashingTime = 0.2f;
+    private float dashingCooldown = 5f;
+      
+ Rigidbody2D monsterbody;
+    Vector2 jumpPos;
+
+    void Start()
+    {
+
+         monsterbody = GetComponent<Rigidbody2D>();
+    }
+
+    // Update is called once per frame
+
+    void Update()
+    {
+        // Clearing the flag before starting the coroutine ensures only one cooldown runs at a
+        // time.
+        if(isDashing){
+            isDashing = false;
+            StartCoroutine(waitdash());
+        }
+
+        if(!isDashing){
+            
+            monsterbody.velocity = new Vector2(speed, monsterbody.velocity.y);
+        }
+
+    }
+
+    IEnumerator dash(){
+
+        // The jump target is the local scale times 100, not an offset, so a scale of (1,1) sends
+        // the body to (100,100).
+        monsterbody.transform.position = new Vector2(transform.localScale.x * dashingPower,transform.localScale.y * dashingPower);
+        trail.emitting = true;
+
+        yield return new WaitForSeconds(dashingTime);
+        trail.emitting=false;
+
+        // Setting the flag again lets Update start the next cooldown.
+        isDashing = true;
+
+    }
+
+      IEnumerator waitdash(){
+      
+        yield return new WaitForSeconds(dashingCooldown);
+         StartCoroutine(dash());
+    }
+}
