@@ -30,7 +30,7 @@ public class MainMenuController : MonoBehaviour
     }
 
     public void Restart(){
-        SceneManager.LoadScene("Menu");
+        SceneManager.LoadScene("MainMenu");
     }
 
     
