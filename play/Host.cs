@@ -27,7 +27,8 @@ public static class Host
     static void MainMenu()
     {
         buttons.Clear();
-        var parts = new[] { Prefab("Arrow"), Prefab("Arrow 2"), Label(Prefab("Win Text"), "You win!").gameObject, Label(Prefab("Lose Text"), "You lose!").gameObject };
+        var parts = new[] { Engine.Prefab("Arrow"), Engine.Prefab("Arrow 2"),
+            Label(Engine.Prefab("Win Text"), "You win!").gameObject, Label(Engine.Prefab("Lose Text"), "You lose!").gameObject };
         var heroes = new[] { "Hero 1", "Hero 2", "Hero 3" }.Select(name => Hero(name, parts)).ToArray();
         Set(new GameObject("GameManager").AddComponent<GameManager>(), "player", heroes);
         new GameObject("EventSystem").AddComponent<EventSystem>();
@@ -62,9 +63,8 @@ public static class Host
         var coin = Monster("Coin", "Coins");
         coin.GetComponent<Collider2D>().isTrigger = true;
         var monsters = Enumerable.Range(1, 4).Select(i => Monster($"Monster {i}", "Enemy")).ToArray();
-        var dasher = Body(Prefab("Dasher"), "Enemy");
+        var dasher = Monster("Dasher", "Enemy");
         Set(dasher.AddComponent<Dash>(), "trail", dasher.AddComponent<TrailRenderer>());
-        dasher.AddComponent<MonsterMovement>();
         Spawner<MonsterSpawner>(1, monsters[0], monsters[1], monsters[2], coin);
         Spawner<Spawner2>(-14, coin, monsters[0], monsters[1], monsters[2], monsters[3], dasher);
         Spawner<Spawner3>(-29, monsters[0], monsters[1], coin);
@@ -72,11 +72,9 @@ public static class Host
             Solid("Collector", "Untagged", x, -15).AddComponent<Collector>();
     }
 
-    static GameObject Prefab(string name) => Engine.Prefab(name);
-
     static GameObject Hero(string name, GameObject[] parts)
     {
-        var hero = Place(Body(Prefab(name), "Player"), 0, 1);
+        var hero = Place(Body(Engine.Prefab(name), "Player"), 0, 1);
         hero.AddComponent<Animator>();
         var player = hero.AddComponent<Player>();
         foreach (var (field, part) in new[] { "arrow", "arrow2", "winText", "loseText" }.Zip(parts))
@@ -86,7 +84,7 @@ public static class Host
 
     static GameObject Monster(string name, string tag)
     {
-        var monster = Body(Prefab(name), tag);
+        var monster = Body(Engine.Prefab(name), tag);
         monster.AddComponent<MonsterMovement>();
         return monster;
     }
@@ -152,18 +150,19 @@ public static class Host
     public static void Do(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var rest = string.Join(' ', words.Skip(1));
         var hero = GameObject.FindWithTag("Player");
         switch (words.FirstOrDefault())
         {
             case null:
                 return;
-            case "click" when buttons.TryGetValue(string.Join(' ', words.Skip(1)), out var handler):
-                EventSystem.current.SetSelectedGameObject(GameObject.Find(string.Join(' ', words.Skip(1))));
+            case "click" when buttons.TryGetValue(rest, out var handler):
+                EventSystem.current.SetSelectedGameObject(GameObject.Find(rest));
                 handler();
                 Run(FrameLength);
                 return;
             case "click":
-                Console.WriteLine($"No button \"{string.Join(' ', words.Skip(1))}\" here");
+                Console.WriteLine($"No button \"{rest}\" here");
                 return;
             case "key" when words.Length == 2 && Array.IndexOf(new[] { "left", "none", "right" }, words[1]) is var axis and >= 0:
                 Input.Hold(axis - 1);

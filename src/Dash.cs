@@ -27,6 +27,8 @@ public class Dash : MonoBehaviour
     {
 
          monsterbody = GetComponent<Rigidbody2D>();
+         // The spawner sets the speed on MonsterMovement; Dash moves the body at that same speed.
+         speed = GetComponent<MonsterMovement>().speed;
     }
 
     // Update is called once per frame

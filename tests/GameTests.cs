@@ -284,9 +284,11 @@ public class GameTests
         var prefabs = (GameObject[])typeof(Spawner2).GetField("monsterReference", BindingFlags.Instance | BindingFlags.NonPublic)
             .GetValue(Part<Spawner2>("Spawner2"));
         var dasher = GameObject.Instantiate(prefabs[5]);
+        dasher.GetComponent<MonsterMovement>().speed = 7;
         var trail = dasher.GetComponent<TrailRenderer>();
 
         Then("wait 4.9");
+        Assert.Equal(7, dasher.GetComponent<Rigidbody2D>().velocity.x);
         Assert.Equal(0, dasher.transform.position.x);
         Assert.False(trail.emitting);
 
