@@ -135,7 +135,7 @@ public class Spawner2 : MonoBehaviour
     }
     IEnumerator SpawnCoins(){
 
-        while(flag != 1 & des !=1){
+        while(flag != 1 && des !=1){
 
              
             // Waits 5 to 9 whole seconds between coins.
