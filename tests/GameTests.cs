@@ -11,7 +11,7 @@ using Xunit;
 // The engine's state (scenes, the scripts' static events, GameManager.instance) is shared: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Plays the game through the scenes that play/ builds, one test a job of ../shared/PROJECT.md.</summary>
+/// <summary>Plays the game through the scenes that play/ builds: each test plays one thing a player or a caller can do.</summary>
 public class GameTests
 {
     static GameTests() => Host.Register();
