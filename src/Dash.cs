@@ -51,9 +51,9 @@ public class Dash : MonoBehaviour
 
     IEnumerator dash(){
 
-        // The jump target is the local scale times 100, not an offset, so a scale of (1,1) sends
-        // the body to (100,100).
-        monsterbody.transform.position = new Vector2(transform.localScale.x * dashingPower,transform.localScale.y * dashingPower);
+        // The jump goes from where the body stands by its local scale times 100, so a scale of
+        // (1,1) moves it 100 right and 100 up.
+        monsterbody.transform.position = (Vector2)transform.position + new Vector2(transform.localScale.x * dashingPower,transform.localScale.y * dashingPower);
         trail.emitting = true;
 
         yield return new WaitForSeconds(dashingTime);

@@ -284,20 +284,24 @@ public class GameTests
         var prefabs = (GameObject[])typeof(Spawner2).GetField("monsterReference", BindingFlags.Instance | BindingFlags.NonPublic)
             .GetValue(Part<Spawner2>("Spawner2"));
         var dasher = GameObject.Instantiate(prefabs[5]);
+        dasher.transform.position = new Vector3(-6, -14, 0);
         dasher.GetComponent<MonsterMovement>().speed = 7;
         var trail = dasher.GetComponent<TrailRenderer>();
 
         Then("wait 4.9");
         Assert.Equal(7, dasher.GetComponent<Rigidbody2D>().velocity.x);
-        Assert.Equal(0, dasher.transform.position.x);
+        Assert.Equal(-6, dasher.transform.position.x);
         Assert.False(trail.emitting);
 
         Then("wait 0.2");
-        Assert.Equal((100f, 100f), (dasher.transform.position.x, dasher.transform.position.y));
+        Assert.Equal((94f, 86f), (dasher.transform.position.x, dasher.transform.position.y));
         Assert.True(trail.emitting);
 
         Then("wait 0.2");
         Assert.False(trail.emitting);
+
+        Then("wait 5");
+        Assert.Equal((194f, 186f), (dasher.transform.position.x, dasher.transform.position.y));
     }
 
     [Fact]
