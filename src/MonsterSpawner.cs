@@ -77,11 +77,12 @@ public class MonsterSpawner : MonoBehaviour
 
     IEnumerator SpawnMonsters(){
         
-        // The flag is checked only after each wait, so one more spawn may happen after a stop.
+        // The flag is checked before and after each wait, so nothing spawns after a stop.
         while(flag != 1){
 
         // Waits 1 to 4 whole seconds between monsters.
         yield return new WaitForSeconds(Random.Range(1,5));
+        if(flag == 1) break;
 
         // Monster prefabs are indices 0 to 2; index 3 is the coin.
         randomIndex = Random.Range(0,3);
@@ -109,6 +110,7 @@ public class MonsterSpawner : MonoBehaviour
         while(flag != 1){
 
         yield return new WaitForSeconds(Random.Range(5,10));
+        if(flag == 1) break;
 
         
         // Sides 0 and 1 use the outer points, 2 and 3 the LC and RC points.

@@ -95,12 +95,12 @@ public class Spawner2 : MonoBehaviour
 
     IEnumerator SpawnMonsters(){
         
-        // The condition is checked only after each wait, so one more monster may spawn after a
-        // stop.
+        // The condition is checked before and after each wait, so no monster spawns after a stop.
         while(flag != 1 && des !=1){
 
             // The int overload excludes the upper bound, so the wait is 1 or 2 whole seconds.
             yield return new WaitForSeconds(Random.Range(1,3));
+            if(flag == 1 || des == 1) break;
 
         // Indices 1 to 5 only; index 0 is kept for the coin prefab, so the array needs at least
         // six entries.
@@ -140,6 +140,7 @@ public class Spawner2 : MonoBehaviour
              
             // Waits 5 to 9 whole seconds between coins.
             yield return new WaitForSeconds(Random.Range(5,10));
+            if(flag == 1 || des == 1) break;
 
         // Random.Range(3,5) gives 3 or 4, so coins are split about evenly between outer and inner
         // points.

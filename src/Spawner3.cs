@@ -65,11 +65,12 @@ public class Spawner3 : MonoBehaviour
 
 IEnumerator SpawnCoins(){
         
-        // The flag is checked only after each wait, so one more coin may spawn after a stop.
+        // The flag is checked before and after each wait, so no coin spawns after a stop.
         while(flag != 1){
 
         // Waits 6 to 9 whole seconds between coins.
         yield return new WaitForSeconds(Random.Range(6,10));
+        if(flag == 1) break;
 
         
         randomSide = Random.Range(0,4);
@@ -106,6 +107,7 @@ IEnumerator SpawnCoins(){
 
         // Waits 1 to 3 whole seconds between monsters.
         yield return new WaitForSeconds(Random.Range(1,4));
+        if(flag == 1) break;
 
         // Random.Range(0,2) picks index 0 or 1, never the coin at 2.
         randomIndex = Random.Range(0,2);
